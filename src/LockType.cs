@@ -1,0 +1,6 @@
+public enum LockType
+{
+    Decorations,
+    Level,
+    WaxSticks
+}

@@ -1,0 +1,5 @@
+public enum TouchDir
+{
+    None,
+    LeftDir
+}
