@@ -105,7 +105,7 @@ namespace UnityEngine
     {
         public static RuntimePlatform platform { get { return Host.Platform; } }
         public static string streamingAssetsPath { get { return Host.StreamingAssetsPath; } }
-        public static string persistentDataPath { get { return Host.PersistentDataPath; } }
+        public static string persistentDataPath { get { return Directory.CreateDirectory(Host.PersistentDataPath).FullName; } }
 
         public static void OpenURL(string url)
         {
