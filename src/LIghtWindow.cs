@@ -146,9 +146,7 @@ public class LightWindow : PopWindow
                 item.GetComponent<BoxCollider2D>().enabled = true;
             }
             finger.gameObject.SetActive(true);
-            // Reuses tool_index from the light step, so chipTool and chip children are addressed
-            // by the first unplaced light index.
-            finger.ShowTips(chipTool.GetChild(tool_index[0]).transform.position, chip.GetChild(tool_index[0]).transform.position, 2f, -1);
+            finger.ShowTips(chipTool.GetChild(0).transform.position, chip.GetChild(0).transform.position, 2f, -1);
         });
     }
 }
