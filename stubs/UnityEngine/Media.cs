@@ -108,11 +108,4 @@ namespace UnityEngine
             Statics[m_ClassName + "." + fieldName] = value;
         }
     }
-
-    public class AndroidJavaClass : AndroidJavaObject
-    {
-        public AndroidJavaClass(string className) : base(className)
-        {
-        }
-    }
 }
