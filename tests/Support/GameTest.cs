@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Reflection;
+using System.Reflection.Emit;
 using UnityEngine;
 using Xunit;
 
@@ -76,7 +77,12 @@ public abstract class GameTest : IDisposable
             }
             if (t.TypeInitializer != null)
             {
-                t.TypeInitializer.Invoke(null, null);
+                // Reflection's Invoke does not run a type initializer a second time; a call from emitted code does.
+                DynamicMethod rerun = new DynamicMethod("rerun", null, Type.EmptyTypes, t.Module, true);
+                ILGenerator il = rerun.GetILGenerator();
+                il.Emit(OpCodes.Call, t.TypeInitializer);
+                il.Emit(OpCodes.Ret);
+                rerun.Invoke(null, null);
             }
         }
     }
