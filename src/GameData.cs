@@ -147,13 +147,14 @@ public class GameData  {
 	}
 
 	/// <summary>
-	/// Only ever raises the stored maximum; equal ids are rewritten, lower ones ignored.
+	/// Only ever raises the stored maximum; equal ids are rewritten, lower ones ignored, except 0,
+	/// with which GameManager.Reset clears progress.
 	/// </summary>
 	public void setMaxAvailableId(int levelId) {
 		if (levelId < 0) {
 			return;
 		}
-		if (levelId < m_maxAvailableId) {
+		if (levelId < m_maxAvailableId && levelId > 0) {
 			return;
 		}
 		m_maxAvailableId = levelId;
