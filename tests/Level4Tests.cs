@@ -132,7 +132,7 @@ public class Level4Tests : GameTest
         // Next: the dress step over the level-1 screenshot, the dress onto the standby girl, the ending.
         Click(ui.next);
         Host.Run(1.2f);
-        Assert.Equal(Screen.width, ui.girl_bg.sprite.texture.width);
+        Assert.Equal(Screen.width, ui.girl_bg.sprite.rect.width);
         Drag(ui.dress.transform, body, 0);
         Level4MakeUp standby = ui.role_standby;
         Assert.Equal(1, standby.dress.displayIndex);

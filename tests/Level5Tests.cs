@@ -12,8 +12,6 @@ public class Level5Tests : GameTest
     [Fact]
     public void CinemaIsReadiedAndTheMapLoads()
     {
-        // GameTest's reset leaves this static null (a type initializer does not run twice); set as at launch.
-        FileUtil.streamingAssetPath = Application.streamingAssetsPath + "/";
         Host.AddScene("Loading", () => Build.Add<LoadingManager>("Loading"));
         Host.AddScene("Map", () => { });
         Build.Prefab<FingerTool>(Constants.GAME_ID + "/Prefab/FingerTool");
