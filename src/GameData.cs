@@ -147,13 +147,14 @@ public class GameData  {
 	}
 
 	/// <summary>
-	/// Only ever raises the stored maximum; equal ids are rewritten, lower ones ignored.
+	/// Only ever raises the stored maximum, but 0 (GameManager.Reset) clears it; equal ids are
+	/// rewritten, lower ones ignored.
 	/// </summary>
 	public void setMaxAvailableId(int levelId) {
 		if (levelId < 0) {
 			return;
 		}
-		if (levelId < m_maxAvailableId) {
+		if (levelId > 0 && levelId < m_maxAvailableId) {
 			return;
 		}
 		m_maxAvailableId = levelId;

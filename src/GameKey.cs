@@ -27,14 +27,16 @@ public class GameKey : MonoBehaviour
         if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.OSXEditor)
 		if (Input.GetKeyDown(KeyCode.Escape))
         {
+            // Kept for the close: once hidden, FindObjectOfType no longer finds it.
+            MoreGameButton more = hideOne;
             var window = Singleton<PopWindowMgr>.Instance.Open<BackWindow>("BackWindow", WindowAnimationType.ScaleFromCenter, () =>
             {
                 if(hideOne)
                     hideOne.gameObject.SetActive(false);
             }, null, () =>
             {
-                if(hideOne)
-                    hideOne.gameObject.SetActive(true);
+                if(more)
+                    more.gameObject.SetActive(true);
             }, true);
             window.SetBgAndClick(BackType.ExitGame, string.Empty);
         }

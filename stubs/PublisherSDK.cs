@@ -43,15 +43,17 @@ public static class UIManager
 
 public class AdsPlugin
 {
-    /// <summary>No ad is ever shown.</summary>
+    internal readonly System.Collections.Generic.HashSet<AdType> m_Loaded = new System.Collections.Generic.HashSet<AdType>();
+
+    /// <summary>No ad is shown, unless a test loaded one of this type with TestLoadAd.</summary>
     public bool ShowAd(int adType)
     {
-        return false;
+        return ShowAd((AdType)adType);
     }
 
     public bool ShowAd(AdType adType)
     {
-        return false;
+        return m_Loaded.Remove(adType);
     }
 
     public void SetPosition(int adType, Position position)
@@ -173,6 +175,12 @@ public class PluginManager
         callback?.Invoke(true);
         OnAdsRewardHandler?.Invoke("reward", 1, false);
         TestCloseAd(AdType.Video);
+    }
+
+    /// <summary>Test only: an ad of this type is loaded, so the next ShowAd of it answers true.</summary>
+    public void TestLoadAd(AdType adType)
+    {
+        adsPlugin.m_Loaded.Add(adType);
     }
 
     /// <summary>Test only: an ad of this type comes on screen.</summary>
