@@ -49,6 +49,14 @@ public class LockIconTests : GameTest
         Host.Run(0.1f);
         Assert.False(icon.isLock);
         Assert.False(icon.GetComponent<Image>().enabled);
+
+        // The unlock lasts a day from the reward: saved 23 hours ago it holds, saved 25 hours ago it has run out.
+        PlayerPrefs.SetString("level2_tool", System.DateTime.Now.AddHours(-23).Ticks.ToString());
+        Host.Run(0.1f);
+        Assert.False(icon.lockImage.activeSelf);
+        PlayerPrefs.SetString("level2_tool", System.DateTime.Now.AddHours(-25).Ticks.ToString());
+        Host.Run(0.1f);
+        Assert.True(icon.lockImage.activeSelf);
     }
 
     [Fact]
