@@ -358,11 +358,6 @@ namespace UnityEngine
             s_invokes.RemoveAll(i => ReferenceEquals(i.owner, owner) && (method == null || i.method == method));
         }
 
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return s_invokes.Exists(i => ReferenceEquals(i.owner, owner) && i.method == method);
-        }
-
         // ---- the frame ----------------------------------------------------------------------------------
 
         internal static void Frame(float seconds)
@@ -374,7 +369,6 @@ namespace UnityEngine
             }
             Time.s_deltaTime = seconds;
             Time.s_time += seconds;
-            Time.s_frameCount++;
             foreach (MonoBehaviour script in s_scripts.ToArray())
             {
                 if (!script.m_started && Runs(script))
@@ -644,7 +638,6 @@ namespace UnityEngine
         {
             GameObject copy = new GameObject(source.name, source.transform is RectTransform ? new[] { typeof(RectTransform) } : new Type[0]);
             copy.m_activeSelf = source.m_activeSelf;
-            copy.tag = source.tag;
             map[source] = copy;
             map[source.transform] = copy.transform;
             foreach (Component c in source.m_components)

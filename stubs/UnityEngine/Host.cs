@@ -64,7 +64,6 @@ namespace UnityEngine
             PlayerPrefs.Forget();
             Time.s_time = 0;
             Time.s_deltaTime = 0f;
-            Time.s_frameCount = 0;
             Input.s_mousePosition = Vector3.zero;
             Input.s_mouseDown = Input.s_mouseUp = Input.s_mouseHeld = false;
             Input.s_keysDown.Clear();
@@ -141,7 +140,6 @@ namespace UnityEngine
         {
             PointerEventData data = new PointerEventData();
             data.position = fromScreen;
-            data.pressPosition = fromScreen;
             data.pointerDrag = target;
             s_nextMouse = fromScreen;
             Send<IBeginDragHandler>(target, h => h.OnBeginDrag(data));

@@ -12,18 +12,15 @@ namespace UnityEngine
     {
         internal static double s_time;
         internal static float s_deltaTime;
-        internal static int s_frameCount;
 
         public static float time { get { return (float)s_time; } }
         public static float deltaTime { get { return s_deltaTime; } }
-        public static int frameCount { get { return s_frameCount; } }
     }
 
     public enum KeyCode
     {
         None = 0,
-        Escape = 27,
-        Space = 32
+        Escape = 27
     }
 
     public static class Input
@@ -56,8 +53,6 @@ namespace UnityEngine
         const float PixelsPerUnit = 100f;
         static Camera s_main;
 
-        public bool orthographic = true;
-
         public static Camera main
         {
             get
@@ -89,7 +84,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(message); }
-        public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
     }
 
@@ -225,15 +219,6 @@ namespace UnityEngine
 
         public static void SetInt(string key, int value) { Values[key] = value.ToString(CultureInfo.InvariantCulture); }
 
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            string v;
-            float f;
-            return Values.TryGetValue(key, out v) && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out f) ? f : defaultValue;
-        }
-
-        public static void SetFloat(string key, float value) { Values[key] = value.ToString("R", CultureInfo.InvariantCulture); }
-
         public static string GetString(string key, string defaultValue = "")
         {
             string v;
@@ -242,8 +227,6 @@ namespace UnityEngine
 
         public static void SetString(string key, string value) { Values[key] = value; }
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { Values.Remove(key); }
-        public static void DeleteAll() { Values.Clear(); }
 
         public static void Save()
         {
@@ -307,12 +290,6 @@ namespace UnityEngine
                 }
             }
             return hits.ToArray();
-        }
-
-        public static Collider2D OverlapPoint(Vector2 point)
-        {
-            Collider2D[] hits = OverlapPointAll(point);
-            return hits.Length > 0 ? hits[0] : null;
         }
     }
 }
