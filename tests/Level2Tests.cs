@@ -25,7 +25,7 @@ public class Level2Tests : GameTest
 
     static void DragTo(Component item, Component target)
     {
-        Host.Drag(item.gameObject, Camera.main.WorldToScreenPoint(item.transform.position), Camera.main.WorldToScreenPoint(target.transform.position), 2);
+        Build.Drag(item, target, 2);
     }
 
     [Fact]

@@ -181,7 +181,7 @@ public class Level3Tests : GameTest
 
     static void Drag(Transform item, Transform target)
     {
-        Host.Drag(item.gameObject, Screen(item), Screen(target), 1);
+        Build.Drag(item, target);
     }
 
     static BoxCollider2D Col(Transform parent, float x, float y)

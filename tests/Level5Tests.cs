@@ -157,7 +157,7 @@ public class Level5Tests : GameTest
 
     static void Drag(Transform item, Transform target)
     {
-        Host.Drag(item.gameObject, Camera.main.WorldToScreenPoint(item.position), Camera.main.WorldToScreenPoint(target.position), 1);
+        Build.Drag(item, target);
         Host.Run(1.5f);
     }
 

@@ -154,14 +154,9 @@ public class Level6Tests : GameTest
         Assert.DoesNotContain("Error", Log);
     }
 
-    static Vector2 Screen(Transform t)
-    {
-        return Camera.main.WorldToScreenPoint(t.position);
-    }
-
     static void Drag(Transform item, Transform target)
     {
-        Host.Drag(item.gameObject, Screen(item), Screen(target), 1);
+        Build.Drag(item, target);
     }
 
     static T Open<T>(CollisionTriggerTool tool) where T : PopWindow

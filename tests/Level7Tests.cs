@@ -143,7 +143,7 @@ public class Level7Tests : GameTest
 
     static void Drag(Transform item, Transform target)
     {
-        Host.Drag(item.gameObject, Screen(item), Screen(target), 1);
+        Build.Drag(item, target);
         Host.Run(1f);
     }
 

@@ -98,6 +98,14 @@ public static class Build
     }
 
     /// <summary>
+    /// The host's drag of item from where it stands onto target, a frame a step.
+    /// </summary>
+    public static void Drag(Component item, Component target, int steps = 1)
+    {
+        Host.Drag(item.gameObject, Camera.main.WorldToScreenPoint(item.transform.position), Camera.main.WorldToScreenPoint(target.transform.position), steps);
+    }
+
+    /// <summary>
     /// Registers the scene and loads it at once.
     /// </summary>
     public static void Scene(string name, Action build)
