@@ -19,11 +19,11 @@ public class Level3Tests : GameTest
         {
             for (int i = 0; i < 4; i++)
             {
-                Col(w.box, i, 2).gameObject.AddComponent<Image>().enabled = false;
+                Build.Collider(w.box, i, 2).gameObject.AddComponent<Image>().enabled = false;
             }
             for (int i = 0; i < 3; i++)
             {
-                Tool<ElectricItem>(w.tool, i, -2).index = i;
+                Build.Tool<ElectricItem>(w.tool, i, -2, m_tips).index = i;
             }
         });
         Build.Window<GlassWindow>("GlassWindow", w =>
@@ -31,14 +31,14 @@ public class Level3Tests : GameTest
             w.glass_Sp = new List<Sprite> { null, null, null };
             for (int i = 0; i < 3; i++)
             {
-                Col(w.glass, i, 2).gameObject.AddComponent<Image>();
-                Tool<GlassItem>(w.tool, i, -2).index = i;
+                Build.Collider(w.glass, i, 2).gameObject.AddComponent<Image>();
+                Build.Tool<GlassItem>(w.tool, i, -2, m_tips).index = i;
             }
         });
         Build.Window<LightWindow>("LightWindow", w =>
         {
             w.light_.gameObject.AddComponent<BoxCollider2D>();
-            w.centerCol = Col(w.transform, 0, 3).gameObject;
+            w.centerCol = Build.Collider(w.transform, 0, 3).gameObject;
             w.centerCol.AddComponent<Image>();
             w.chip.gameObject.AddComponent<Image>();
             w.chipTool.gameObject.SetActive(false);
@@ -48,13 +48,13 @@ public class Level3Tests : GameTest
             }
             for (int i = 0; i < 3; i++)
             {
-                Tool<LightItem>(w.tool, i, -2).index = i;
-                LightItem chip = Tool<LightItem>(w.chipTool, i, -3);
+                Build.Tool<LightItem>(w.tool, i, -2, m_tips).index = i;
+                LightItem chip = Build.Tool<LightItem>(w.chipTool, i, -3, m_tips);
                 chip.type = LightItem.LightType.Chip;
                 chip.index = i;
-                Col(w.chip, i, 2).gameObject.AddComponent<Image>();
+                Build.Collider(w.chip, i, 2).gameObject.AddComponent<Image>();
             }
-            CollisionTriggerTool debris = Tool<CollisionTriggerTool>(w.transform, 0, 0);
+            CollisionTriggerTool debris = Build.Tool<CollisionTriggerTool>(w.transform, 0, 0, m_tips);
             debris.cols = new Collider2D[] { w.centerCol.GetComponent<BoxCollider2D>() };
             debris.onHover.AddListener(w.SetLightOn);
             w.debri4 = debris.gameObject;
@@ -64,7 +64,7 @@ public class Level3Tests : GameTest
         {
             w.bgCol.transform.localPosition = new Vector3(0, 2);
             w.oilCol.transform.localPosition = new Vector3(0, -2);
-            CollisionTriggerTool can = Tool<CollisionTriggerTool>(w.transform, 2, 0);
+            CollisionTriggerTool can = Build.Tool<CollisionTriggerTool>(w.transform, 2, 0, m_tips);
             can.cols = new Collider2D[] { w.oilCol };
             can.onHover.AddListener(w.AddOil);
             can.GetComponent<UGUIDrag>().enabled = false;
@@ -91,9 +91,9 @@ public class Level3Tests : GameTest
             car.gameObject.SetActive(false);
             for (int i = 0; i < 5; i++)
             {
-                CollisionTriggerTool tool = i == 1 ? Tool<CollisionTriggerTool>(ui.toolsPlate.transform, i, -5) : Tool<CarTool>(ui.toolsPlate.transform, i, -5);
+                CollisionTriggerTool tool = i == 1 ? Build.Tool<CollisionTriggerTool>(ui.toolsPlate.transform, i, -5, m_tips) : Build.Tool<CarTool>(ui.toolsPlate.transform, i, -5, m_tips);
                 tool.toolName = "tool" + (i + 1);
-                tool.cols = new Collider2D[] { Col(car.transform, i - 2, 4) };
+                tool.cols = new Collider2D[] { Build.Collider(car.transform, i - 2, 4) };
                 targets[i] = tool.cols[0].transform;
                 if (tool is CarTool carTool)
                 {
@@ -182,23 +182,5 @@ public class Level3Tests : GameTest
     static void Drag(Transform item, Transform target)
     {
         Build.Drag(item, target);
-    }
-
-    static BoxCollider2D Col(Transform parent, float x, float y)
-    {
-        BoxCollider2D col = Build.Add<BoxCollider2D>("col", parent);
-        col.transform.localPosition = new Vector3(x, y);
-        return col;
-    }
-
-    T Tool<T>(Transform parent, float x, float y) where T : CollisionTriggerTool
-    {
-        GameObject go = Build.Object(typeof(T).Name, parent);
-        go.transform.localPosition = new Vector3(x, y);
-        go.AddComponent<Image>();
-        go.AddComponent<UGUIDrag>();
-        T tool = go.AddComponent<T>();
-        tool.toolTipsPrefab = m_tips;
-        return tool;
     }
 }

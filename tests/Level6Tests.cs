@@ -37,9 +37,9 @@ public class Level6Tests : GameTest
             UnityAction[] col = { w.SetSpoon1Col, w.SetSpoon2Col, w.SetSpoon3Col, w.SetSpoon4Col, w.SetPlateCol, w.SetPaperCol };
             for (int i = 0; i < 6; i++)
             {
-                BoxCollider2D slot = Col(w.transform, i - 2.5f, 2);
+                BoxCollider2D slot = Build.Collider(w.transform, i - 2.5f, 2);
                 w.tableware.Add(slot.gameObject.AddComponent<Image>());
-                CollisionTriggerTool piece = Tool<CollisionTriggerTool>(w.tool, 0, 0);
+                CollisionTriggerTool piece = Build.Tool<CollisionTriggerTool>(w.tool, 0, 0, m_tips);
                 piece.cols = new Collider2D[] { slot };
                 piece.onBeginDrag.AddListener(col[i]);
                 piece.onHover.AddListener(set[i]);
@@ -69,10 +69,10 @@ public class Level6Tests : GameTest
             desk.index = 2;
             for (int i = 0; i < 5; i++)
             {
-                litter[i] = Col(ui.gameLayer, i - 2, 0);
-                CollisionTriggerTool tool = i == 0 ? broom = Build.Fill(Tool<BroomTool>(ui.toolsPlate.transform, i - 2, -5)) : Tool<RestaurantTool>(ui.toolsPlate.transform, i - 2, -5);
+                litter[i] = Build.Collider(ui.gameLayer, i - 2, 0);
+                CollisionTriggerTool tool = i == 0 ? broom = Build.Fill(Build.Tool<BroomTool>(ui.toolsPlate.transform, i - 2, -5, m_tips)) : Build.Tool<RestaurantTool>(ui.toolsPlate.transform, i - 2, -5, m_tips);
                 tool.toolName = "tool" + (i + 1);
-                tool.cols = i == 0 ? litter : new Collider2D[] { Col(ui.gameLayer, i - 2, 3) };
+                tool.cols = i == 0 ? litter : new Collider2D[] { Build.Collider(ui.gameLayer, i - 2, 3) };
                 if (tool is RestaurantTool restaurantTool)
                 {
                     restaurantTool.type = (RestaurantTool.RestaurantType)(i - 1);
@@ -164,23 +164,5 @@ public class Level6Tests : GameTest
         Drag(tool.transform, tool.cols[0].transform);
         Host.Run(1f);
         return Object.FindObjectOfType<T>();
-    }
-
-    static BoxCollider2D Col(Transform parent, float x, float y)
-    {
-        BoxCollider2D col = Build.Add<BoxCollider2D>("col", parent);
-        col.transform.localPosition = new Vector3(x, y);
-        return col;
-    }
-
-    T Tool<T>(Transform parent, float x, float y) where T : CollisionTriggerTool
-    {
-        GameObject go = Build.Object(typeof(T).Name, parent);
-        go.transform.localPosition = new Vector3(x, y);
-        go.AddComponent<Image>();
-        go.AddComponent<UGUIDrag>();
-        T tool = go.AddComponent<T>();
-        tool.toolTipsPrefab = m_tips;
-        return tool;
     }
 }

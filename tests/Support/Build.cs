@@ -98,6 +98,30 @@ public static class Build
     }
 
     /// <summary>
+    /// A drag target at x, y under parent.
+    /// </summary>
+    public static BoxCollider2D Collider(Transform parent, float x, float y)
+    {
+        BoxCollider2D col = Add<BoxCollider2D>("col", parent);
+        col.transform.localPosition = new Vector3(x, y);
+        return col;
+    }
+
+    /// <summary>
+    /// A plate tool at x, y under parent: its icon, its drag and the tool script.
+    /// </summary>
+    public static T Tool<T>(Transform parent, float x, float y, ToolTips tips) where T : CollisionTriggerTool
+    {
+        GameObject go = Object(typeof(T).Name, parent);
+        go.transform.localPosition = new Vector3(x, y);
+        go.AddComponent<Image>();
+        go.AddComponent<UGUIDrag>();
+        T tool = go.AddComponent<T>();
+        tool.toolTipsPrefab = tips;
+        return tool;
+    }
+
+    /// <summary>
     /// The host's drag of item from where it stands onto target, a frame a step.
     /// </summary>
     public static void Drag(Component item, Component target, int steps = 1)
