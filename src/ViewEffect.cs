@@ -37,7 +37,7 @@ public class ViewEffect : UIEffect {
 			mask.DOFade (0.5f, 0.25f);
 		// The mask fade (0.25s) finishes well before the move (0.8s); showEnd fires only after the
 		// move.
-		effectTarget.DOLocalMove (targetPos, tweenTime).SetEase(Ease.OutBack).OnComplete(() => {
+		effectTarget.DOMove (targetPos, tweenTime).SetEase(Ease.OutBack).OnComplete(() => {
 			showEnd ();
 		});
 	}

@@ -49,11 +49,22 @@ public class BackWindowTests : GameTest
     }
 
     [Fact]
-    public void YesQuitsResetsClearsTheEyeOrGoesHome()
+    public void YesQuitsKeepingWhatWasBought()
     {
+        string noAds = GameConfigs.GetIAPID("IAPID_NOADS");
+        IapManager.instance.BuyItems("IAPID_NOADS");
+        PluginManager.Instance.TestDeliverPurchase(noAds);
         Confirm(BackType.ExitGame);
         Assert.Contains("Application.Quit", Log);
 
+        // A new start reads the purchase back.
+        Host.Reset();
+        Assert.Equal(1, PlayerPrefs.GetInt(noAds));
+    }
+
+    [Fact]
+    public void YesResetsClearsTheEyeOrGoesHome()
+    {
         GameData.Instance.setMaxAvailableId(3);
         Confirm(BackType.Reset);
         Assert.Equal(0, GameData.Instance.MaxAvailableId);

@@ -16,22 +16,25 @@ public class EffectTests : GameTest
             title.appearDirection = UIEffect.AppearDirection.Left;
             title.appearOffset = 3;
             title.delay = 0.5f;
-            view = Build.Filled<ViewEffect>("view", canvas);
+            Transform panel = Build.Object("panel", canvas).transform;
+            panel.position = new Vector3(2, 0, 0);
+            view = Build.Filled<ViewEffect>("view", panel);
+            view.effectTarget.position = new Vector3(2, 1, 0);
         });
         int ends = 0;
         view.OnShowEnd += () => ends++;
         view.OnDisAppearEnd += () => ends++;
         Host.Step(0.1f);
         Assert.Equal(new Vector3(-2, 2, 0), title.transform.position);
-        Assert.Equal(new Vector3(0, 9, 0), view.effectTarget.position);
+        Assert.Equal(new Vector3(2, 10, 0), view.effectTarget.position);
         Assert.Equal(0f, view.mask.color.a);
         Host.Run(1f);
         Assert.Equal(new Vector3(1, 2, 0), title.transform.position);
-        Assert.Equal(new Vector3(0, 9, 0), view.effectTarget.position);
+        Assert.Equal(new Vector3(2, 10, 0), view.effectTarget.position);
 
         view.show();
         Host.Run(1f);
-        Assert.Equal(Vector3.zero, view.effectTarget.position);
+        Assert.Equal(new Vector3(2, 1, 0), view.effectTarget.position);
         Assert.Equal(0.5f, view.mask.color.a, 3);
         Assert.Equal(1, ends);
 

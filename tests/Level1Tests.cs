@@ -158,6 +158,7 @@ public class Level1Tests : GameTest
             MouseDrag(toy, bag.transform.position);
         }
         Host.Run(3f);
+        Assert.False(bag.enabled);
 
         // Paint: brushing the wall opens the wall decoration; a sticker goes onto the wall.
         Drag(ui.getTool("tool2"), wall.transform.position);

@@ -236,10 +236,6 @@ namespace UnityEngine
 
         static void CollectScripts(Transform t, List<MonoBehaviour> scripts)
         {
-            if (!t.gameObject.m_activeSelf)
-            {
-                return;
-            }
             foreach (Component c in t.gameObject.m_components)
             {
                 if (c is MonoBehaviour)
@@ -249,7 +245,10 @@ namespace UnityEngine
             }
             foreach (Transform child in t.m_children.ToArray())
             {
-                CollectScripts(child, scripts);
+                if (child.gameObject.m_activeSelf)
+                {
+                    CollectScripts(child, scripts);
+                }
             }
         }
 

@@ -108,6 +108,7 @@ namespace UnityEngine
 
         public static void Quit()
         {
+            PlayerPrefs.Save();
             Debug.Log("Application.Quit");
         }
     }
