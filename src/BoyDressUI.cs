@@ -50,12 +50,15 @@ public class BoyDressUI : UIController
             onToolDone("tool2");
         };
         tool3 = getTool("tool3");
+        // Dropping tools 3 and 4 on their targets opens their windows, which finish them.
+        ((CollisionTriggerTool)tool3).onHover.AddListener(() => Singleton<PopWindowMgr>.Instance.Open<ShoesWindow>(GameConfigs.Shoes_Windwo, WindowAnimationType.ScaleFromCenter));
         tool3.OnFinished += (tool) =>
         {
             done[2] = true;
             onToolDone("tool3");
         };
         tool4 = getTool("tool4");
+        ((CollisionTriggerTool)tool4).onHover.AddListener(() => Singleton<PopWindowMgr>.Instance.Open<FlowerWindow>(GameConfigs.Flower_Window, WindowAnimationType.ScaleFromCenter));
         tool4.OnFinished += (tool) =>
         {
             done[3] = true;

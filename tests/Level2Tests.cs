@@ -19,7 +19,10 @@ public class Level2Tests : GameTest
         tool.toolTipsPrefab = s_tips;
         tool.sendHoverOnce = true;
         tool.cols = new[] { target };
-        tool.onHover.AddListener(hover);
+        if (hover != null)
+        {
+            tool.onHover.AddListener(hover);
+        }
         return tool;
     }
 
@@ -55,14 +58,13 @@ public class Level2Tests : GameTest
             ui.bg = null;
             ui.m_toolsTotalCount = 5;
             ui.toolsPlate = Build.Add<ToolsPlate>("plate", canvas);
-            UnityAction[] windows = { null, null, () => PopWindowMgr.Instance.Open<ShoesWindow>(GameConfigs.Shoes_Windwo),
-                () => PopWindowMgr.Instance.Open<FlowerWindow>(GameConfigs.Flower_Window), null };
             for (int i = 0; i < 5; i++)
             {
                 int k = i;
                 BoxCollider2D target = Build.Add<BoxCollider2D>("target" + i, canvas);
                 target.transform.position = new Vector3(i - 2, 4, 0);
-                tools[i] = Tool("tool" + (i + 1), ui.toolsPlate.transform, target, windows[i] ?? (() => tools[k].finishTool()));
+                // Tools 3 and 4 open their windows through BoyDressUI; the scene finishes the others.
+                tools[i] = Tool("tool" + (i + 1), ui.toolsPlate.transform, target, i == 2 || i == 3 ? (UnityAction)null : () => tools[k].finishTool());
                 tools[i].transform.localScale = Vector3.zero;
             }
             icon = Build.Filled<LockIcon>("lock", canvas);
