@@ -41,9 +41,9 @@ public class AdBlocker : MonoBehaviour {
 			Image img = Instance.GetComponentInChildren<Image> ();
 			if(img && img.sprite!= null)
 			{
-				// With a visible image the overlay only fades out, and the object itself stays in
-				// the scene.
+				// With a visible image the overlay fades out first, then is destroyed.
 				img.DOFade (0, 0.3f).SetDelay (0.3f);
+				Instance.DestroyDelay (0.6f);
 			}
 			else
 				Instance.DestroyThis ();

@@ -222,7 +222,7 @@ public class EyeWindow : PopWindow
         eyelashOpen.sprite = eyelashOpenSp;
         eyeline.sprite = null;
         blusher.sprite = null;
-        // Blusher index is not reset here, unlike eyelash and eyeline.
+        Singleton<GameManager>.Instance.blusherIndex = 0;
         Singleton<GameManager>.Instance.eyeLashIndex = 0;
         Singleton<GameManager>.Instance.eyeLineIndex = 0;
         Singleton<GameManager>.Instance.eyeshadowTexture = null;

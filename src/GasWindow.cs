@@ -54,6 +54,7 @@ public class GasWindow : PopWindow {
             {
                 if (isDown)
                 {
+                    isDown = false;
                     dir = GetTouchDir(Input.mousePosition);
                     if (dir == TouchDir.LeftDir)
                     {

@@ -66,7 +66,7 @@ public class GlassWindow : PopWindow {
         {
             StartCoroutine(CloseWindow());
         }
-        else
+        else if (finger)
         {
             finger.gameObject.SetActive(true);
             // The tool child and the glass child that share an index are treated as a matching

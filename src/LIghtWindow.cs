@@ -56,8 +56,7 @@ public class LightWindow : PopWindow
         }
         yield return new WaitForSeconds(1f);
         finger = FingerTool.Create();
-        // Finger is created only here, one second after start; SetLight or SetLightOn called
-        // earlier would hit a null finger.
+        // Finger is created only here, one second after start; SetLight skips the hint until then.
         finger.ShowTips(tool.GetChild(0).transform.position, light_.GetChild(0).transform.position, 2f, -1);
     }
 
@@ -89,7 +88,7 @@ public class LightWindow : PopWindow
                 finger.gameObject.SetActive(true);
                 finger.ShowTips(debri4.transform.position, centerCol.transform.position, 2f, -1);
             });
-        }else
+        }else if (finger)
         {
             finger.gameObject.SetActive(true);
             finger.ShowTips(tool.GetChild(tool_index[0]).transform.position, light_.GetChild(tool_index[0] + 1).transform.position, 2f, -1);

@@ -56,9 +56,9 @@ public class LauchManager : MonoBehaviour {
 					{
 						// Unregister callback
 						PluginManager.Instance.OnAdsWillRemoveHandler -= callback; // unregister callback
+						Debug.Log("Destory Gameobj");
+						Destroy(gameObject);
 					}
-					Debug.Log("Destory Gameobj");
-					Destroy(gameObject);
 				};
 				PluginManager.Instance.OnAdsWillRemoveHandler += callback;
 			}

@@ -162,11 +162,14 @@ public class Level4MakeUp : MonoBehaviour
 
     public void SetHairCurly(int index)
     {
-        // Indices 1 to 3 are curl sprites drawn over a hidden hair mesh; index 4 switches the hair
-        // slot instead and hides the sprite. Any other value changes nothing.
+        // Indices 1 to 3 are curl sprites drawn over a hidden hair mesh, with the hair slot back on
+        // its first look; index 4 switches the hair slot instead and hides the sprite. Any other
+        // value changes nothing.
         if (index > 0 && index < 4)
         {
             hairMesh.enabled = false;
+            hairSlot.displayIndex = 0;
+            hair.enabled = true;
             string path = Constants.GAME_ID + "/Level4/haircurly/haircurly_" + index+ ".png";
             ResManager.Instance.LoadSpriteFromStreamingAsset(path, obj => {
                 hair.sprite = obj;

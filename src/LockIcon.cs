@@ -60,7 +60,7 @@ public class LockIcon : MonoBehaviour
         {
             button.onClick.AddListener(() =>
             {
-                // The button is disabled after one click and is not re-enabled here.
+                // The button is disabled after one click, until a rewarded ad is skipped or fails.
                 button.enabled = false;
                 CurrentClickItem = this;
                 if (type == LockType.WaxSticks)
@@ -134,6 +134,10 @@ public class LockIcon : MonoBehaviour
                 {
                     UnlockManager.instance.SaveSideIconUnlock(CurrentClickItem);
                     ShowSecondToolParticle();
+                }
+                else
+                {
+                    button.enabled = true;
                 }
             });
         }

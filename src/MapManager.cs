@@ -46,6 +46,12 @@ public class MapManager : MonoBehaviour
         AudioManager.Instance.PlayBgMusic(this.bgMusic);
     }
 
+    private void OnDestroy()
+    {
+        PluginManager.Instance.OnAdsRemoveHandler -= PlayBGMHandler;
+        PluginManager.Instance.OnAdsShowHandler -= StopBGMHandler;
+    }
+
     private void StopBGMHandler(AdType type)
     {
         // Music pauses only for the ad type currently shown, and resumes in PlayBGMHandler for the

@@ -29,20 +29,20 @@ public class MenuWindow : PopWindow {
         // Indices are 1-based; FinishTool3 subtracts one to reach food_sp.
         food_index.Add(index);
         count++;
+        int picked = count;
         string path = GameConfigs.GetStreamPath("BHUG4008/Level6/food/food_", index);
         ResManager.Instance.LoadSpriteFromStreamingAsset(path, delegate (Sprite obj) {
-            // count is read when the sprite arrives, not when it was picked, so a fourth pick
-            // before loading finishes can shift slots; picks beyond three are recorded but never
-            // shown.
-            if (count <= 3)
+            // Each pick fills the slot of its own number, whenever its sprite arrives; picks
+            // beyond three are recorded but never shown.
+            if (picked <= 3)
             {
-                food[count - 1].gameObject.SetActive(true);
-                food[count - 1].sprite = obj;
-                food[count - 1].SetNativeSize();
-                ShowParticle(food[count - 1].transform);
+                food[picked - 1].gameObject.SetActive(true);
+                food[picked - 1].sprite = obj;
+                food[picked - 1].SetNativeSize();
+                ShowParticle(food[picked - 1].transform);
             }
             
-            if (count == 3) {
+            if (picked == 3) {
                 StartCoroutine(CloseWindow());    
             }
         });

@@ -12,6 +12,7 @@ public class MiniStoreManager : PopWindow {
 
 	[HideInInspector]
 	public string m_IapPackKey;
+	private Sequence m_shake;
 
 	public override void Start() {
 		base.Start();
@@ -48,9 +49,14 @@ public class MiniStoreManager : PopWindow {
                 }
                 Close();
         });
-		Sequence seq = DOTween.Sequence();
-		seq.Append(getFree.gameObject.GetComponent<RectTransform>().DOShakeScale (0.5f, 0.13f, 10, 90, true).SetDelay(1f)).
+		m_shake = DOTween.Sequence();
+		m_shake.Append(getFree.gameObject.GetComponent<RectTransform>().DOShakeScale (0.5f, 0.13f, 10, 90, true).SetDelay(1f)).
 				AppendInterval(0.5f).SetLoops(-1);
+	}
+
+	void OnDestroy() {
+		PluginManager.Instance.OnPurchaseSuccessEvent -= CloseWindow;
+		m_shake.Kill();
 	}
 
 	public void CloseWindow(string s = "") {

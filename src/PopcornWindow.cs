@@ -174,7 +174,11 @@ public class PopcornWindow : PopWindow
 
         step++;
         // After the third scoop the window closes and tool 2 is finished.
-        if (step >= 3) StartCoroutine(CloseWindow());
+        if (step >= 3)
+        {
+            can_drag = false;
+            StartCoroutine(CloseWindow());
+        }
     }
 
     private IEnumerator CloseWindow()

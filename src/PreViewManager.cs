@@ -30,13 +30,13 @@ public class PreViewManager : MonoBehaviour {
         if (time > 0.035f)
         {
             endPos++;
-            // Once the whole string is shown, every later tick starts LoadScene again.
-            if (endPos > word.Length)
+            // The first tick after the whole string is shown starts LoadScene.
+            if (endPos == word.Length + 1)
             {
                 StartCoroutine(LoadScene());
                 AudioManager.Instance.StopMusicByPath("BHUG4008/Sound/Common/typing");
             }
-            else
+            else if (endPos <= word.Length)
             {
                 text.text = word.Substring(0, endPos);
             }

@@ -148,12 +148,12 @@ public class RemoverUI : UIController
     }
 
     /// <summary>
-    /// Called once per finished tool; the phone starts ringing when at least four tools are done.
+    /// Called once per finished tool; the phone starts ringing when the fourth tool is done.
     /// </summary>
     public void CheckFinish(string name)
     {
         onToolDone(name);
-        if (GetFinishTooCount >= 4)
+        if (GetFinishTooCount == 4)
         {
             AudioManager.Instance.PlayMusic("BHUG4008/Sound/Level7/phonemsg",1f,true,false, true);
             // 100 yoyo loops of 0.1 s shake the phone for about 10 s; the ring music stops when

@@ -61,10 +61,10 @@ public class ShoesWindow : PopWindow {
             }
             if (Input.GetMouseButtonUp(0))
             {
-                // isDown is never cleared, so any release after the first valid press is tested
-                // again.
+                // Each valid press is tested once, at its own release.
                 if (isDown)
                 {
+                    isDown = false;
                     dir = GetTouchDir(Input.mousePosition);
                     if (dir == TouchDir.LeftDir)
                     {

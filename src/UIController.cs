@@ -169,10 +169,10 @@ public class UIController:MonoBehaviour{
         obj.transform.position = pos;
     }
     public virtual void levelDone() {
-        // Nothing in this class sets m_isLevelDone to true, so this guard stops repeats only if a
-        // subclass sets it.
+        // The first call plays the finish effects; replay lets them play again.
         if (!m_isLevelDone)
         {
+            m_isLevelDone = true;
             AudioManager.Instance.PlaySoundEffect("BHUG4008/Sound/UI/magicfinish", 1.0f, 0.5f, true);
             AudioManager.Instance.PlaySoundEffect("BHUG4008/Sound/UI/heart", 1.0f, 0.5f, true);
 

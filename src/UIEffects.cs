@@ -291,6 +291,7 @@ public class UIEffect : Effect {
 				// off-screen.
 				effectTarget.gameObject.SetActive (false);
 			}
+			disAppearEnd ();
 		});
 	}
 

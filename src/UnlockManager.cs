@@ -47,11 +47,11 @@ public class UnlockManager {
 
 	//重置关卡
 	public void ResetMapLevel() {
+		currentLv = 1;
 		PlayerPrefs.SetInt ("UnlockMapLevel", 1);
 		PlayerPrefs.SetInt ("CurrentLv", currentLv);
 		PlayerPrefs.SetInt ("allLevelFinished", 0);
 		PlayerPrefs.Save ();
-		currentLv = 1;
 	}
 		
 	//解锁所有

@@ -177,6 +177,16 @@ public class PluginManager
         TestCloseAd(AdType.Video);
     }
 
+    /// <summary>Test only: the rewarded ad is skipped or fails: the pending ShowInterstitialRewardAd
+    /// callback gets false, then TestCloseAd(AdType.Video).</summary>
+    public void TestSkipReward()
+    {
+        Action<bool> callback = m_RewardCallback;
+        m_RewardCallback = null;
+        callback?.Invoke(false);
+        TestCloseAd(AdType.Video);
+    }
+
     /// <summary>Test only: an ad of this type is loaded, so the next ShowAd of it answers true.</summary>
     public void TestLoadAd(AdType adType)
     {

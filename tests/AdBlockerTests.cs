@@ -41,4 +41,16 @@ public class AdBlockerTests : GameTest
         Host.Step(0.1f);
         Assert.Equal(1, m_homeLoads);
     }
+
+    [Fact]
+    public void AnOverlayWithAPictureFadesOutThenGoes()
+    {
+        Build.Prefab<AdBlocker>("ELVOTEC4008/Prefab/AdBlocker", b => Build.Add<Image>("Bg", b.transform).sprite = Sprite.Create(new Texture2D(1, 1), new Rect(), Vector2.zero));
+        AdBlocker.ShowLoading();
+        Image overlay = AdBlocker.Instance.GetComponentInChildren<Image>();
+        AdBlocker.RemoveLoading();
+        Host.Run(1f);
+        Assert.Equal(0f, overlay.color.a);
+        Assert.False(AdBlocker.Instance);
+    }
 }

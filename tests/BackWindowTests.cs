@@ -72,10 +72,12 @@ public class BackWindowTests : GameTest
         Build.Window<EyeWindow>("EyeWindow");
         EyeWindow eye = PopWindowMgr.Instance.Open<EyeWindow>("EyeWindow");
         GameManager.Instance.eyeLashIndex = 2;
+        GameManager.Instance.blusherIndex = 3;
         Host.Step(0.1f);
         Host.Click(eye.delete);
         Answer(true);
         Assert.Equal(0, GameManager.Instance.eyeLashIndex);
+        Assert.Equal(0, GameManager.Instance.blusherIndex);
         Assert.Equal(1, eye.paintCanvas.clearCount);
 
         GameManager.Instance.HomeTOMap = false;

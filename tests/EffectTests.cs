@@ -24,6 +24,7 @@ public class EffectTests : GameTest
         int ends = 0;
         view.OnShowEnd += () => ends++;
         view.OnDisAppearEnd += () => ends++;
+        title.OnDisAppearEnd += () => ends++;
         Host.Step(0.1f);
         Assert.Equal(new Vector3(-2, 2, 0), title.transform.position);
         Assert.Equal(new Vector3(2, 10, 0), view.effectTarget.position);
@@ -42,7 +43,7 @@ public class EffectTests : GameTest
         Host.Run(0.7f);
         Assert.Equal(new Vector3(-2, 2, 0), title.transform.position);
         Assert.False(title.gameObject.activeSelf);
-        Assert.Equal(2, ends);
+        Assert.Equal(3, ends);
         Assert.True(view == null);
     }
 

@@ -31,6 +31,14 @@ public class Level2Tests : GameTest
         Build.Drag(item, target, 2);
     }
 
+    static void Swipe(Vector2 from, Vector2 to)
+    {
+        Host.MouseDown(from);
+        Host.Step(0.1f);
+        Host.MouseUp(to);
+        Host.Step(0.1f);
+    }
+
     [Fact]
     public void UnlockedLevelPlayedThroughItsToolsAndWindowsOpensMapWithLevel2Saved()
     {
@@ -87,13 +95,12 @@ public class Level2Tests : GameTest
             DragTo(tools[i], tools[i].cols[0]);
         }
         Host.Run(1.2f);
-        for (int i = 0; i < 2; i++)
-        {
-            Host.MouseDown(new Vector2(360, 640));
-            Host.Step(0.1f);
-            Host.MouseUp(new Vector2(160, 640));
-            Host.Step(0.1f);
-        }
+        // Between the two swipes across the laces, a press beside them is no swipe.
+        Swipe(new Vector2(360, 640), new Vector2(160, 640));
+        Swipe(new Vector2(360, 100), new Vector2(350, 100));
+        Host.Run(2f);
+        Assert.False(ui.isToolFinished("tool3"));
+        Swipe(new Vector2(360, 640), new Vector2(160, 640));
         Host.Run(2f);
         Assert.True(ui.isToolFinished("tool3"));
 

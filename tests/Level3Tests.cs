@@ -129,18 +129,24 @@ public class Level3Tests : GameTest
 
         Drag(tools[1].transform, targets[1]);
         Drag(tools[2].transform, targets[2]);
-        Host.Run(2.5f);
+        // A first piece placed before the hint finger comes does not stop the window.
+        Host.Run(0.6f);
         GlassWindow glass = GlassWindow._instance;
-        for (int i = 0; i < 3; i++)
+        Drag(glass.tool.GetChild(0), glass.glass.GetChild(0));
+        Host.Run(2f);
+        for (int i = 1; i < 3; i++)
         {
             Drag(glass.tool.GetChild(i), glass.glass.GetChild(i));
         }
         Host.Run(2f);
+        Assert.True(ui.isToolFinished("tool3"));
 
         Drag(tools[3].transform, targets[3]);
-        Host.Run(3f);
+        Host.Run(1.1f);
         LightWindow light = LightWindow._instance;
-        for (int i = 0; i < 3; i++)
+        Drag(light.tool.GetChild(0), light.light_);
+        Host.Run(2f);
+        for (int i = 1; i < 3; i++)
         {
             Drag(light.tool.GetChild(i), light.light_);
         }

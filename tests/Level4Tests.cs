@@ -93,6 +93,10 @@ public class Level4Tests : GameTest
             Drag(ui.getTool("tool1"), hair, 2.6f);
         }
         Assert.Equal(1, role.hairSlot.displayIndex);
+        // A curl shown after the fourth brings back the curl sprite over the slot's first look.
+        role.SetHairCurly(2);
+        Assert.True(role.hair.enabled);
+        Assert.Equal(0, role.hairSlot.displayIndex);
         Drag(ui.tool6, hair, 2);
         Click(ui.secondTool.GetComponentInChildren<Toggle>());
         Click(ui.Ok1);

@@ -110,12 +110,14 @@ public class Level6Tests : GameTest
         Host.Run(1f);
         Assert.NotNull(ui.desk.sprite);
 
-        Open<MenuWindow>(tools[2]);
+        // Picks quicker than the dishes' pictures load still fill a slot each.
+        MenuWindow menu = Open<MenuWindow>(tools[2]);
         foreach (int pick in new[] { 3, 1, 2 })
         {
-            Assert.True(Host.Click(MenuWindow._instance.GetComponentsInChildren<Toggle>()[pick - 1]));
-            Host.Run(0.2f);
+            Assert.True(Host.Click(menu.GetComponentsInChildren<Toggle>()[pick - 1]));
         }
+        Host.Step(0.1f);
+        Assert.All(menu.food, f => Assert.True(f.gameObject.activeSelf));
         Host.Run(2f);
         Assert.True(ui.foodGroup.activeSelf);
         Assert.Same(ui.food_sp[2], ui.food1.sprite);

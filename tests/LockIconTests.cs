@@ -38,6 +38,11 @@ public class LockIconTests : GameTest
         Assert.True(Host.Click(icon.GetComponent<Button>()));
         Host.Run(1f);
         Assert.True(icon.lockImage.activeSelf);
+        // A skipped ad leaves it locked, and the next tap asks again.
+        PluginManager.Instance.TestSkipReward();
+        Host.Run(0.1f);
+        Assert.True(icon.lockImage.activeSelf);
+        Assert.True(Host.Click(icon.GetComponent<Button>()));
         PluginManager.Instance.TestDeliverReward();
         Host.Run(0.1f);
         Assert.False(icon.lockImage.activeSelf);

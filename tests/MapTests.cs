@@ -153,7 +153,10 @@ public class MapTests : GameTest
     public void HomeButtonAsksBeforeLoadingTheHomePage()
     {
         Build.Window<BackWindow>("BackWindow");
+        // Reached from the home page, the map listens to ads for its music while it is open.
+        GameManager.Instance.HomeTOMap = false;
         Visit();
+        AudioClip music = m_map.bgMusic = new AudioClip();
         Assert.True(Host.Click(m_map.homeBtn));
         BackWindow back = GameObject.Find("/Canvas").GetComponentInChildren<BackWindow>();
         Host.Run(0.6f);
@@ -162,6 +165,8 @@ public class MapTests : GameTest
         Host.Step(Host.FrameSeconds);
         Assert.Equal("Loading", SceneManager.GetActiveScene().name);
         Assert.Equal("HomePage", LoadingManager.SCENE_NAME);
+        PluginManager.Instance.TestCloseAd(AdType.INTERSTITIAL);
+        Assert.DoesNotContain(AudioManager.Instance.GetComponents<AudioSource>(), s => s.clip == music && s.isPlaying);
     }
 
     [Fact]

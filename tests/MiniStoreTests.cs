@@ -55,6 +55,9 @@ public class MiniStoreTests : GameTest
         mini = Object.FindObjectOfType<MiniStoreManager>();
         Assert.True(mini);
         PluginManager.Instance.TestDeliverPurchase(GameConfigs.GetIAPID("IAPID_LEVELS"));
+        Host.Run(0.1f);
+        // Only the open mini store closes: the one left through the store button no longer listens.
+        Assert.Single(AudioManager.Instance.GetComponents<AudioSource>(), s => s.clip.name.EndsWith("pop_up_close"));
         Host.Run(1f);
         Assert.False(mini);
     }

@@ -68,5 +68,12 @@ public class SavedProgressTests : GameTest
         // The next Loading scene reads the saved maximum back.
         GameData.Instance.loadDatas();
         Assert.Equal(0, GameData.Instance.MaxAvailableId);
+
+        // The map's reset saves level 1 as the current one.
+        UnlockManager.currentLv = 4;
+        UnlockManager.instance.SaveCurrentlv();
+        UnlockManager.instance.ResetMapLevel();
+        UnlockManager.instance.Init();
+        Assert.Equal(1, UnlockManager.currentLv);
     }
 }
