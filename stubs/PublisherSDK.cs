@@ -170,20 +170,25 @@ public class PluginManager
     /// callback gets true, then the reward event, then TestCloseAd(AdType.Video).</summary>
     public void TestDeliverReward()
     {
-        Action<bool> callback = m_RewardCallback;
-        m_RewardCallback = null;
-        callback?.Invoke(true);
-        OnAdsRewardHandler?.Invoke("reward", 1, false);
-        TestCloseAd(AdType.Video);
+        EndRewardAd(true);
     }
 
     /// <summary>Test only: the rewarded ad is skipped or fails: the pending ShowInterstitialRewardAd
     /// callback gets false, then TestCloseAd(AdType.Video).</summary>
     public void TestSkipReward()
     {
+        EndRewardAd(false);
+    }
+
+    private void EndRewardAd(bool rewarded)
+    {
         Action<bool> callback = m_RewardCallback;
         m_RewardCallback = null;
-        callback?.Invoke(false);
+        callback?.Invoke(rewarded);
+        if (rewarded)
+        {
+            OnAdsRewardHandler?.Invoke("reward", 1, false);
+        }
         TestCloseAd(AdType.Video);
     }
 
